@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Logs room transition events with the current and previous room indices.
+/// </summary>
+public class RoomsEventsExample : MonoBehaviour
+{
+    public void StartedRoomTransition(int currentRoom, int previousRoom)
+    {
+        Debug.Log(string.Format("Started Room Transition - Current Room:{0} - Previous Room:{1}", currentRoom, previousRoom));
+    }
+
+
+    public void FinishedRoomTransition(int currentRoom, int previousRoom)
+    {
+        Debug.Log(string.Format("Finished Room Transition - Current Room:{0} - Previous Room:{1}", currentRoom, previousRoom));
+    }
+}
