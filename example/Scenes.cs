@@ -1,6 +1,8 @@
 // The game's scenes, built in code as the scripts expect them wired (engine scenes are not written).
 // Art is a blank placeholder: sprites are named by their index, cards carry their name as text.
+using System.Collections.Generic;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,10 +10,14 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
+    /// <summary>Card prefabs: question i goes with answer i (ItemValue i); answers from 500 on are decoys.</summary>
+    static readonly List<GameObject> Questions = Cards("Question", 500), Answers = Cards("Answer", 900);
+
     public static void Register()
     {
         Engine.Scenes["LanguageSelection"] = LanguageSelection;
         Engine.Scenes["MainMenu"] = MainMenu;
+        Engine.Scenes["LoneRiderMode"] = LoneRiderMode;
     }
 
     static void LanguageSelection()
@@ -52,6 +58,53 @@ public static class Scenes
         Button("SFXDown", settings.gameObject, call.SFXDown);
         Button("CloseSettings", settings.gameObject, call.MenuSound, settings.Toggle, menu.Toggle, first.CalledMainMenu);
         first.CreditsButton = Button("CloseCredits", credits.gameObject, call.MenuSound, credits.Toggle, menu.Toggle, first.CalledMainMenu);
+    }
+
+    static void LoneRiderMode()
+    {
+        var canvas = Canvas(out var call, out var first);
+        Indicators(canvas);
+        var trivia = Make("TriviaMode", canvas).AddComponent<TriviaMode>();
+        trivia.Questions = Questions;
+        trivia.Answers = Answers;
+        trivia.LoneRiderWindow = Panel("LoneRiderWindow", canvas, true, new Vector3(-1920, 0, 0)).gameObject;
+        var questionWindow = Panel("QuestionWindow", canvas, false, new Vector3(0, 1200, 0), new Vector3(0, 200, 0), UIExpander.LerpType.Hermite);
+        var answerWindow = Panel("AnswerWindow", canvas, false, new Vector3(0, -1300, 0), new Vector3(0, -300, 0), UIExpander.LerpType.Berp);
+        trivia.QuestionWindow = questionWindow.gameObject;
+        trivia.AnswerWindow = answerWindow.gameObject;
+        trivia.StatsWindow = Panel("StatsWindow", canvas, false, new Vector3(1920, 0, 0), Vector3.zero, UIExpander.LerpType.Sinerp).gameObject;
+        questionWindow.disableChildrenWhenHidden = answerWindow.disableChildrenWhenHidden = true;
+
+        // The windows' UIExpanders are looked up by TriviaMode.Start; the buttons reach them the same way.
+        UIExpander Win(GameObject window) => window.GetComponent<UIExpander>();
+        var modes = new Dictionary<string, UnityAction>
+        {
+            ["Questions20"] = trivia.Questions20_Mode,
+            ["Questions100"] = trivia.Questions100_Mode,
+            ["Questions300"] = trivia.Questions300_Mode,
+            ["QuestionsAll"] = trivia.QuestionsALL_Mode,
+        };
+        foreach (var mode in modes)
+        {
+            var button = Button(mode.Key, trivia.LoneRiderWindow, mode.Value, Win(trivia.LoneRiderWindow).Toggle, questionWindow.Toggle, answerWindow.Toggle, trivia.ResetTimer, first.ModeSelected);
+            first.ModeButton ??= button;
+        }
+
+        trivia.QuestionPanel = Make("QuestionPanel", trivia.QuestionWindow);
+        trivia.TimerObject = Make("Timer", trivia.QuestionWindow).AddComponent<Image>();
+        trivia.TimerIndicators = Sprites(16);
+        UnityAction[] pressed = { trivia.Button1Pressed, trivia.Button2Pressed, trivia.Button3Pressed, trivia.Button4Pressed };
+        trivia.AnswerButton = pressed.Select((press, i) => Button("Answer" + (i + 1), trivia.AnswerWindow, press, trivia.CheckAnswer)).ToArray();
+        first.AnswerButton = trivia.AnswerButton[0];
+        trivia.RightIndicator = Make("Right", canvas);
+        trivia.WrongIndicator = Make("Wrong", canvas);
+        trivia.RightIndicator.SetActive(false);
+        trivia.WrongIndicator.SetActive(false);
+
+        trivia.RightOfTotalQ = Text("RightOfTotal", trivia.StatsWindow, "");
+        trivia.TotalQ = Text("Total", trivia.StatsWindow, "");
+        first.StatsButton = Button("PlayAgain", trivia.StatsWindow, trivia.ResetMode, Win(trivia.StatsWindow).Toggle, answerWindow.Toggle, Win(trivia.LoneRiderWindow).Toggle);
+        SceneButton("Menu", canvas, "MainMenu");
     }
 
     /// <summary>What every scene has: an EventSystem, and a canvas with ScreenResolutionManager, CallToManager and FirstSelection.</summary>
@@ -96,14 +149,29 @@ public static class Scenes
         return call.gameObject;
     }
 
-    static UIExpander Panel(string name, GameObject parent, bool visible, Vector3 hidden)
+    static UIExpander Panel(string name, GameObject parent, bool visible, Vector3 hidden, Vector3 shown = default, UIExpander.LerpType easing = UIExpander.LerpType.Lerp)
     {
         var panel = Make(name, parent).AddComponent<UIExpander>();
         panel.visible = visible;
         panel.hiddenPosition = hidden;
-        panel.shownPosition = Vector3.zero;
+        panel.shownPosition = shown;
+        panel.animationMethod = easing;
         return panel;
     }
+
+    static GameObject Text(string name, GameObject parent, string text)
+    {
+        var o = parent == null ? Engine.Prefab(name) : Make(name, parent);
+        o.AddComponent<TextMeshProUGUI>().text = text;
+        return o;
+    }
+
+    static List<GameObject> Cards(string kind, int count) => Enumerable.Range(0, count).Select(i =>
+    {
+        var card = Text(kind + " " + i, null, kind + " " + i);
+        card.AddComponent<ItemValue>().QandA_ItemValue = i;
+        return card;
+    }).ToList();
 
     static AudioSource Source(GameObject o, AudioClip clip, bool playOnAwake)
     {

@@ -79,6 +79,7 @@ public class UIExpander : MonoBehaviour
     {
         // Starts at the end position matching visible, with no slide.
         transform.localPosition = visible ? shownPosition : hiddenPosition;
+        t = targetT;
     }
 
     private float targetT
@@ -136,7 +137,7 @@ public class UIExpander : MonoBehaviour
 
 
     /// <summary>
-    /// Lerp and CustomAnimationCurve are the only modes handled here.
+    /// Eases time from 0 to 1 by the chosen mode; Berp overshoots the end and settles back on it.
     /// </summary>
     public Vector3 LerpFilter(Vector3 start, Vector3 end, float time, LerpType mode)
     {
@@ -144,6 +145,18 @@ public class UIExpander : MonoBehaviour
         {
             case LerpType.Lerp:
                 return Vector3.Lerp(start, end, time);
+
+            case LerpType.Hermite:
+                return Vector3.Lerp(start, end, time * time * (3f - 2f * time));
+
+            case LerpType.Sinerp:
+                return Vector3.Lerp(start, end, Mathf.Sin(time * Mathf.PI * 0.5f));
+
+            case LerpType.Coserp:
+                return Vector3.Lerp(start, end, 1f - Mathf.Cos(time * Mathf.PI * 0.5f));
+
+            case LerpType.Berp:
+                return Vector3.LerpUnclamped(start, end, (Mathf.Sin(time * Mathf.PI * (0.2f + 2.5f * time * time * time)) * Mathf.Pow(1f - time, 2.2f) + time) * (1f + 1.2f * (1f - time)));
 
             case LerpType.CustomAnimationCurve:
                 return Vector3.Lerp(start, end, customCurve.Evaluate(time));

@@ -176,6 +176,14 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = (float)Math.PI;
+
+        public static float Sin(float f) => (float)Math.Sin(f);
+
+        public static float Cos(float f) => (float)Math.Cos(f);
+
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+
         public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
