@@ -11,13 +11,14 @@ using UnityEngine.UI;
 public static class Scenes
 {
     /// <summary>Card prefabs: question i goes with answer i (ItemValue i); answers from 500 on are decoys.</summary>
-    static readonly List<GameObject> Questions = Cards("Question", 500), Answers = Cards("Answer", 900);
+    static readonly List<GameObject> Questions = Cards("Question", 500), Answers = Cards("Answer", 900), Actions = Cards("Action", 41);
 
     public static void Register()
     {
         Engine.Scenes["LanguageSelection"] = LanguageSelection;
         Engine.Scenes["MainMenu"] = MainMenu;
         Engine.Scenes["LoneRiderMode"] = LoneRiderMode;
+        Engine.Scenes["GroupPartyGenerator"] = GroupPartyGenerator;
     }
 
     static void LanguageSelection()
@@ -104,6 +105,51 @@ public static class Scenes
         trivia.RightOfTotalQ = Text("RightOfTotal", trivia.StatsWindow, "");
         trivia.TotalQ = Text("Total", trivia.StatsWindow, "");
         first.StatsButton = Button("PlayAgain", trivia.StatsWindow, trivia.ResetMode, Win(trivia.StatsWindow).Toggle, answerWindow.Toggle, Win(trivia.LoneRiderWindow).Toggle);
+        SceneButton("Menu", canvas, "MainMenu");
+    }
+
+    static void GroupPartyGenerator()
+    {
+        var canvas = Canvas(out var call, out var first);
+        Indicators(canvas);
+        var generator = Make("GeneratorMode", canvas).AddComponent<GeneratorMode>();
+        generator.Actions = Actions;
+        generator.Questions = Questions;
+        generator.Answers = Answers;
+        // The second board faces the players across the table, a mirror of the first.
+        var board = Make("Board1", canvas);
+        var board2 = Make("Board2", canvas);
+        board.transform.localPosition = new Vector3(0, -270, 0);
+        board2.transform.localPosition = new Vector3(0, 270, 0);
+        generator.ActionPanel = Make("ActionPanel", board);
+        generator.QuestionPanel = Make("QuestionPanel", board);
+        generator.AnswerPanel = Make("AnswerPanel", board);
+        generator.ActionPanel2 = Make("ActionPanel2", board2);
+        generator.QuestionPanel2 = Make("QuestionPanel2", board2);
+        generator.AnswerPanel2 = Make("AnswerPanel2", board2);
+
+        generator.ActivateTimer = true;
+        generator.Timer = Make("Timer", canvas);
+        generator.TimerObject = Make("TimerImage", generator.Timer).AddComponent<Image>();
+        generator.TimerIndicators = Sprites(16);
+        generator.HidePanel = Button("HidePanel", canvas);
+        generator.HidePanel.GetComponent<Button>().onClick.AddListener(() => generator.HidePanel.SetActive(false));
+        generator.HidePanel.SetActive(false);
+        var scores = new[] { generator.Score1 = Text("Score1", canvas, ""), generator.Score2 = Text("Score2", canvas, ""), generator.Score3 = Text("Score3", canvas, ""), generator.Score4 = Text("Score4", canvas, "") };
+
+        first.GeneratorButton = Button("NextCard", canvas, generator.RefreshCard);
+        Button("StartTimer", canvas, generator.TimerStart);
+        Button("ResetTimer", canvas, generator.ResetTimer);
+        UnityAction[] up = { generator.Score1Increase, generator.Score2Increase, generator.Score3Increase, generator.Score4Increase };
+        UnityAction[] down = { generator.Score1Decrease, generator.Score2Decrease, generator.Score3Decrease, generator.Score4Decrease };
+        for (int i = 0; i < 4; i++)
+        {
+            Button(scores[i].name + "Up", canvas, up[i]);
+            Button(scores[i].name + "Down", canvas, down[i]);
+        }
+        Button("SwitchTimer", canvas, generator.SwitchTimer);
+        Button("SwitchHideAnswer", canvas, generator.SwitchHideAnswer);
+        Button("Reshuffle", canvas, generator.ResetList, generator.RecalculateList);
         SceneButton("Menu", canvas, "MainMenu");
     }
 

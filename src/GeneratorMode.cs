@@ -196,7 +196,9 @@ public class GeneratorMode : MonoBehaviour
 	public void RecalculateList ()
 	{	
 		QandA = Generator (500, 0, 500);
-		// Only the first board is filled here, and QuestionsAnswered is left unchanged.
+		// Both boards are dealt the new list's first card in place of the old, and counting
+		// starts again from there.
+		QuestionsAnswered = 0;
 		CurrentQuestion = QandA [0];
 		Action = UnityEngine.Random.Range (0,41);
 
@@ -204,9 +206,19 @@ public class GeneratorMode : MonoBehaviour
 		QuestionChoosen = Questions [CurrentQuestion];
 		AnswerChoosen = Answers [CurrentQuestion];
 
+		Destroy (ActionInstance);
+		Destroy (QuestionInstance);
+		Destroy (AnswerInstance);
+		Destroy (ActionInstance2);
+		Destroy (QuestionInstance2);
+		Destroy (AnswerInstance2);
+
 		ActionInstance = Instantiate (ActionChoosen, ActionPanel.transform);
 		QuestionInstance = Instantiate (QuestionChoosen, QuestionPanel.transform);
 		AnswerInstance = Instantiate (AnswerChoosen, AnswerPanel.transform);
+		ActionInstance2 = Instantiate (ActionChoosen, ActionPanel2.transform);
+		QuestionInstance2 = Instantiate (QuestionChoosen, QuestionPanel2.transform);
+		AnswerInstance2 = Instantiate (AnswerChoosen, AnswerPanel2.transform);
 	}
 
 	/// <summary>
@@ -216,8 +228,8 @@ public class GeneratorMode : MonoBehaviour
 	/// </summary>
 	public int[] Generator (int count, int min, int max)
     {
-        // Returns null when count is smaller than the span, e.g. (400, 0, 500).
-        if (count < max - min)
+        // Returns null when the span holds fewer than count values, e.g. (5, 0, 4).
+        if (count > max - min)
             return null;
 
         HashSet<int> candidates = new HashSet<int>();
