@@ -63,21 +63,21 @@ public static class Scenes
 
     static void LoneRiderMode()
     {
-        var canvas = Canvas(out var call, out var first);
+        var canvas = Canvas(out _, out var first);
         Indicators(canvas);
         var trivia = Make("TriviaMode", canvas).AddComponent<TriviaMode>();
         trivia.Questions = Questions;
         trivia.Answers = Answers;
-        trivia.LoneRiderWindow = Panel("LoneRiderWindow", canvas, true, new Vector3(-1920, 0, 0)).gameObject;
+        var loneRiderWindow = Panel("LoneRiderWindow", canvas, true, new Vector3(-1920, 0, 0));
         var questionWindow = Panel("QuestionWindow", canvas, false, new Vector3(0, 1200, 0), new Vector3(0, 200, 0), UIExpander.LerpType.Hermite);
         var answerWindow = Panel("AnswerWindow", canvas, false, new Vector3(0, -1300, 0), new Vector3(0, -300, 0), UIExpander.LerpType.Berp);
+        var statsWindow = Panel("StatsWindow", canvas, false, new Vector3(1920, 0, 0), Vector3.zero, UIExpander.LerpType.Sinerp);
+        questionWindow.disableChildrenWhenHidden = answerWindow.disableChildrenWhenHidden = true;
+        trivia.LoneRiderWindow = loneRiderWindow.gameObject;
         trivia.QuestionWindow = questionWindow.gameObject;
         trivia.AnswerWindow = answerWindow.gameObject;
-        trivia.StatsWindow = Panel("StatsWindow", canvas, false, new Vector3(1920, 0, 0), Vector3.zero, UIExpander.LerpType.Sinerp).gameObject;
-        questionWindow.disableChildrenWhenHidden = answerWindow.disableChildrenWhenHidden = true;
+        trivia.StatsWindow = statsWindow.gameObject;
 
-        // The windows' UIExpanders are looked up by TriviaMode.Start; the buttons reach them the same way.
-        UIExpander Win(GameObject window) => window.GetComponent<UIExpander>();
         var modes = new Dictionary<string, UnityAction>
         {
             ["Questions20"] = trivia.Questions20_Mode,
@@ -87,7 +87,7 @@ public static class Scenes
         };
         foreach (var mode in modes)
         {
-            var button = Button(mode.Key, trivia.LoneRiderWindow, mode.Value, Win(trivia.LoneRiderWindow).Toggle, questionWindow.Toggle, answerWindow.Toggle, trivia.ResetTimer, first.ModeSelected);
+            var button = Button(mode.Key, trivia.LoneRiderWindow, mode.Value, loneRiderWindow.Toggle, questionWindow.Toggle, answerWindow.Toggle, trivia.ResetTimer, first.ModeSelected);
             first.ModeButton ??= button;
         }
 
@@ -104,13 +104,13 @@ public static class Scenes
 
         trivia.RightOfTotalQ = Text("RightOfTotal", trivia.StatsWindow, "");
         trivia.TotalQ = Text("Total", trivia.StatsWindow, "");
-        first.StatsButton = Button("PlayAgain", trivia.StatsWindow, trivia.ResetMode, Win(trivia.StatsWindow).Toggle, answerWindow.Toggle, Win(trivia.LoneRiderWindow).Toggle);
+        first.StatsButton = Button("PlayAgain", trivia.StatsWindow, trivia.ResetMode, statsWindow.Toggle, answerWindow.Toggle, loneRiderWindow.Toggle);
         SceneButton("Menu", canvas, "MainMenu");
     }
 
     static void GroupPartyGenerator()
     {
-        var canvas = Canvas(out var call, out var first);
+        var canvas = Canvas(out _, out var first);
         Indicators(canvas);
         var generator = Make("GeneratorMode", canvas).AddComponent<GeneratorMode>();
         generator.Actions = Actions;
