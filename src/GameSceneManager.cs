@@ -71,6 +71,11 @@ public class GameSceneManager : MonoBehaviour
         }
         
     }
+    public void OnDisable()
+    {
+        // A removed copy stops listening, so only the surviving manager answers scene loads.
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
     public void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         Debug.Log("SceneLoadedCalled");

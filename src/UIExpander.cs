@@ -77,9 +77,10 @@ public class UIExpander : MonoBehaviour
 
     void Start()
     {
-        // Starts at the end position matching visible, with no slide.
+        // Starts at the end position matching visible, with no slide, and the children set to match.
         transform.localPosition = visible ? shownPosition : hiddenPosition;
         t = targetT;
+        EnableChildren(visible);
     }
 
     private float targetT

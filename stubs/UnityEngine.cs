@@ -326,7 +326,7 @@ namespace UnityEngine
     /// <summary>
     /// The stand-in's player loop, not Unity's API: a scene's objects are built first, then woken (Awake,
     /// OnEnable), then sceneLoaded fires; each frame calls Start before a component's first Update, then
-    /// Update, resumes coroutines, and at its end applies Destroy and LoadScene.
+    /// Update, resumes coroutines, and at its end applies Destroy and LoadScene (OnDisable on what goes).
     /// </summary>
     public static class Engine
     {
@@ -415,6 +415,8 @@ namespace UnityEngine
 
         static void Remove(GameObject o)
         {
+            if (!o.destroyed && o.activeInHierarchy)
+                foreach (var behaviour in o.components.OfType<Behaviour>().Where(b => b.enabled)) Call(behaviour, "OnDisable");
             o.destroyed = true;
             objects.Remove(o);
             o.transform.SetParent(null);

@@ -79,6 +79,7 @@ public class LoneRiderTests : GameTest
         Open("LoneRider");
         // LoneRiderWindow starts shown and stays there.
         Assert.Equal(Vector3.zero, Find("LoneRiderWindow").transform.localPosition);
+        Assert.False(Trivia.QuestionPanel.activeInHierarchy);
         Click("Questions20");
         Engine.Run(1f);
         Assert.Equal(new Vector3(0, 200, 0), Find("QuestionWindow").transform.localPosition);

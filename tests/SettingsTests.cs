@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -27,6 +28,11 @@ public class SettingsTests : GameTest
         SceneManager.LoadScene("LanguageSelection");
         Engine.Run(0.04f);
         Assert.Equal(new[] { first }, GameObject.FindGameObjectsWithTag("Manager"));
+        // The removed copy no longer answers scene loads.
+        Printed();
+        SceneManager.LoadScene("MainMenu");
+        Engine.Frame();
+        Assert.Single(Regex.Matches(Printed(), "SceneLoadedCalled"));
     }
 
     [Fact]
