@@ -415,8 +415,7 @@ namespace UnityEngine
 
         static void Remove(GameObject o)
         {
-            if (!o.destroyed && o.activeInHierarchy)
-                foreach (var behaviour in o.components.OfType<Behaviour>().Where(b => b.enabled)) Call(behaviour, "OnDisable");
+            foreach (var behaviour in o.components.OfType<Behaviour>().Where(Alive)) Call(behaviour, "OnDisable");
             o.destroyed = true;
             objects.Remove(o);
             o.transform.SetParent(null);
