@@ -418,8 +418,8 @@ namespace UnityEngine
             foreach (var behaviour in o.components.OfType<Behaviour>().Where(Alive)) Call(behaviour, "OnDisable");
             o.destroyed = true;
             objects.Remove(o);
-            o.transform.SetParent(null);
             foreach (Transform child in o.transform) Remove(child.gameObject);
+            o.transform.SetParent(null);
         }
 
         internal static void Wake(GameObject o)
